@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns this object to match checker, then spins it about its own up axis by checker's rotation
+/// angle.
+/// </summary>
+public class RotationError : MonoBehaviour
+{
+	//make sure to make the steering wheel selectable in terms of rotation regardless of the 
+	//initial rotation of the object
+	public Transform checker;
+	
+	
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		float gMapRotateZ=0;;
+		Vector3 _gMapRotateRotationAxis = Vector3.left;
+		// ToAngleAxis gives degrees, which Rotate expects.
+		checker.rotation.ToAngleAxis(out gMapRotateZ,out _gMapRotateRotationAxis);
+		
+		this.transform.rotation = checker.rotation;
+		this.transform.Rotate(Vector3.up*gMapRotateZ);
+	}
+}
