@@ -31,6 +31,7 @@ public class carController : RGKCar_C2_ControllerControllerBase
 		public parkDetector[] detectors;
 		public Transform cameraAnchor;
 		private float rainBrakeAlter = 1f;
+		private Light[] addedLights = new Light[0];
 
 		// Use this for initialization
 		void Start ()
@@ -55,6 +56,12 @@ public class carController : RGKCar_C2_ControllerControllerBase
 		public void setSteerRight (bool value)
 		{
 				steerRight = value;
+		}
+
+		// Lights of a hitched trailer, lit with the car's brake lights.
+		public void addLights (Light[] lights)
+		{
+				addedLights = lights;
 		}
 
 		public void setBrake (bool value)
@@ -126,6 +133,11 @@ public class carController : RGKCar_C2_ControllerControllerBase
 				handbrake = 0;
 					
 				if (enableInput) {
+						if (useAcceleroMeter) {
+								steerInput = Mathf.Clamp (Input.acceleration.x, -1f, 1f);
+						} else {
+								steerInput = (steerRight ? 1f : 0f) - (steerLeft ? 1f : 0f);
+						}
 						if (brakeMode) {
 								// In gear zero or below the brake button drives the car, so it
 								// works as reverse throttle.
@@ -166,6 +178,9 @@ public class carController : RGKCar_C2_ControllerControllerBase
 
 				brakeLightObject.SetActive (isBrakeLightsOn);
 				reverseLightObject.SetActive (isReverseLightsOn);
+				foreach (Light light in addedLights) {
+						light.enabled = isBrakeLightsOn;
+				}
 
 				// Base update runs last so it reads this frame's pedal and handbrake values.
 				base.Update ();

@@ -16,6 +16,11 @@ public class snapHandler : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
+				// The level spawns the car, so the car's side of the hitch is handed on here.
+				carController car = Main.instance.currentLevel.carControl;
+				cameraAnchor = car.cameraAnchor;
+				snapA = car.transform;
+				damage.transferTarget = car;
 				parkArea.GetComponent<Renderer>().enabled = false;
 				defaultPos = cameraAnchor.localPosition;
 				Vector3 pos = cameraAnchor.localPosition;
