@@ -119,6 +119,13 @@ public class GameCam : MonoBehaviour {
 			  updateCam();
 		  }
 		  if (Main.inGame){
+			// Two fingers dragging together pan by their mean movement.
+			if (Input.touchCount==2){
+				Vector2 delta=(Input.touches[0].deltaPosition+Input.touches[1].deltaPosition)/2;
+				if (delta!=Vector2.zero){
+					shiftCam(delta);
+				}
+			}
 			if (raceCamReset<=0){
 				cam.enabled=true;
 			}

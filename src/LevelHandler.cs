@@ -10,6 +10,8 @@ public class LevelHandler : MonoBehaviour
 
 	public carController carControl;
 	public bool startReverse = false;
+	//drops the level's blocks before the player gets control
+	public BlockDropper blockDropper;
 	
 	//if the level have a timer
 	public float levelTimer = -1;
@@ -36,10 +38,10 @@ public class LevelHandler : MonoBehaviour
 				Vector3 pos21 = carSpawn.transform.position;
 				Quaternion rot21 = carSpawn.transform.rotation;
 				
-				pos1.y = 0;
+				pos1.y = 1.73f;
 				// The swapped spot is put on the ground at y 0 and the spawn point at a car height
 				// of 1.73.
-				pos21.y = 1.73f;
+				pos21.y = 0;
 				
 				parkSpot.transform.position = pos21;
 				parkSpot.transform.rotation = rot21;
@@ -68,7 +70,14 @@ public class LevelHandler : MonoBehaviour
 			haveTimer = true;
 		}
 		Main.instance.raceCam.target = carControl.cameraAnchor;
-		controlStarted();
+		if(blockDropper != null)
+		{
+			blockDropper.init();
+		}
+		else
+		{
+			controlStarted();
+		}
 	}
 	
 	public void exitGame()
@@ -86,6 +95,7 @@ public class LevelHandler : MonoBehaviour
 		Main.instance.menuInterface.gameObject.SetActive(false);
 		Main.instance.gamePad.gameObject.SetActive(true);
 		Main.instance.raceCam.enabled = true;
+		Main.instance.gameCam.enabled = true;
 	}
 	
 	

@@ -38,6 +38,7 @@ public class Main : MonoBehaviour {
 	public bool useAccelerometer=false;
 	
 	public GameObject[] models;
+	public ScreenShooter screenShooter;
 	
 	public bool showAdvertNow=true;
 	private float advertDelay=2;
@@ -177,6 +178,7 @@ public class Main : MonoBehaviour {
 			menuInterface.setupMenu(5);
 			break;
 		case "screenshot":
+			screenShooter.capture();
 			break;
 		case "quitapp":
 		   Application.Quit ();	
@@ -217,6 +219,9 @@ public class Main : MonoBehaviour {
 		gameCam.enabled=false;
 		currentLevel.enabled=false;
 		currentLevel.carControl.stopCar();
+		if (currentLevel.blockDropper!=null){
+			currentLevel.blockDropper.exit();
+		}
 		if (isRestart){
 			
 		}
