@@ -127,6 +127,7 @@ public static class Runner
 		foreach (AdvertDisplay display in Shown<AdvertDisplay>().Where(d => d.GetComponentsInChildren<tk2dSprite>().Length > 0))
 			Console.WriteLine($"advert Sprite: {((AdvertData)advert.GetValue(display)).adURL} at {Format(display.transform.position)}");
 		foreach (DynamicAds ads in Shown<DynamicAds>().Where(a => a.defaultAd.activeSelf)) Console.WriteLine("advert: default " + ads.defaultPackage);
+		foreach (carParkDetector bay in Shown<carParkDetector>()) Console.WriteLine("bay: " + (bay.successObject.activeSelf ? "parked" : "guide shown"));
 		foreach (Light light in Shown<Light>()) Console.WriteLine($"light {light.name}: " + (light.enabled ? $"{light.intensity:0.00}" : "off"));
 		int drops = Shown<waterDropHandler>().Length, blocks = Shown<GameBlock>().Length, traffic = Shown<AnimatedVehicle>().Length;
 		if (drops + blocks + traffic > 0) Console.WriteLine($"raindrops: {drops}, blocks: {blocks}, traffic cars: {traffic}");

@@ -108,14 +108,14 @@ public static class Scenes
 		return control;
 	}
 
-	/// <summary>A level: spawn, a parking bay ahead and an obstacle behind the spawn.</summary>
-	static LevelHandler Level(string name, Transform prefabs, float timer, float bayZ)
+	/// <summary>A level: spawn, a parking bay 10 m ahead and an obstacle behind the spawn.</summary>
+	static LevelHandler Level(string name, Transform prefabs, float timer)
 	{
 		GameObject level = Make(name, prefabs);
 		LevelHandler handler = level.AddComponent<LevelHandler>();
 		handler.levelTimer = timer;
 		handler.carSpawn = Make("carSpawn", level.transform, 0, CarHeight, 0).transform;
-		GameObject bay = Make("ParkingBay", level.transform, 0, 0, bayZ);
+		GameObject bay = Make("ParkingBay", level.transform, 0, 0, 10);
 		bay.tag = "Parking";
 		Box(bay, 3, 4, 6, true);
 		bay.AddComponent<Renderer>();
@@ -131,7 +131,7 @@ public static class Scenes
 
 	static LevelHandler RainyLevel(Transform prefabs)
 	{
-		LevelHandler handler = Level("Level2", prefabs, 60, 10);
+		LevelHandler handler = Level("Level2", prefabs, 60);
 		Transform level = handler.transform;
 		TrafficHandler traffic = Make("traffic", level).AddComponent<TrafficHandler>();
 		GameObject vehicle = Make("trafficCar", level, 20, CarHeight, -20, false);
@@ -160,7 +160,7 @@ public static class Scenes
 
 	static LevelHandler TrailerLevel(Transform prefabs)
 	{
-		LevelHandler handler = Level("Level3", prefabs, 90, 14);
+		LevelHandler handler = Level("Level3", prefabs, 90);
 		handler.startReverse = true;
 		Transform level = handler.transform;
 		GameObject trailer = Make("Trailer", level, 0, CarHeight, -6);
@@ -296,7 +296,7 @@ public static class Scenes
 		main.victoryTune = Make("victoryTune").AddComponent<AudioSource>();
 		main.models = new[] { Make("sedanModel", prefabs), Make("vanModel", prefabs) };
 		main.vehicle = Car(prefabs);
-		main.levels = new[] { Level("Level1", prefabs, 30, 10), RainyLevel(prefabs), TrailerLevel(prefabs) };
+		main.levels = new[] { Level("Level1", prefabs, 30), RainyLevel(prefabs), TrailerLevel(prefabs) };
 		main.levelStates = new List<int> { 1, 0, 0, 0, 0, 0 };
 	}
 
