@@ -48,7 +48,7 @@ public class DrivingTests
 	[Fact]
 	public void CameraPresetsSwapPanWithTwoFingersAndCloseInInsideTheTunnel()
 	{
-		string output = Play.Run("game", Play.ToLevel1 + "\ntap switchCam\nlook\nkey Space\nlook\nfinger 1 600 300\nfinger 2 800 300\nwait 0.1\n"
+		string output = Play.Run("game", Play.ToLevel1 + "\ntap restart\ntap switchCam\nlook\nkey Space\nlook\nfinger 1 600 300\nfinger 2 800 300\nwait 0.1\n"
 			+ "finger 1 700 400\nfinger 2 900 400\nwait 0.1\nlook\nlift 1\nlift 2\nwait 5.1\nlook");
 		string[] screens = Play.Screens(output);
 		Assert.Contains("following the car, height 25.0", screens[0]);
