@@ -22,7 +22,6 @@ namespace UnityEngine
 		public override int GetHashCode() => HashCode.Combine(x, y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public override string ToString() => $"({x:0.0}, {y:0.0})";
 	}
 
 	public struct Vector3
@@ -41,7 +40,6 @@ namespace UnityEngine
 		public void Normalize() { this = normalized; }
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -54,7 +52,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && v == this;
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
 	public struct Quaternion
@@ -167,7 +164,6 @@ namespace UnityEngine
 		static System.Random random = new System.Random(1);
 		public static void InitState(int seed) { random = new System.Random(seed); }
 		public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
-		public static float Range(float min, float max) => min + (max - min) * value;
 		public static float value => (float)random.Next(0, 1000001) / 1000000f;
 	}
 }
