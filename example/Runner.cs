@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using RacingGameKit;
+using RacingGameKit.RGKCar;
 using RacingGameKit.RGKCar.CarControllers;
 
 public static class Runner
@@ -117,8 +118,11 @@ public static class Runner
 			Console.WriteLine(level.lockAsset.activeSelf ? "level button: locked" : $"level button {level.numAsset.text}: {stars} stars");
 		}
 		foreach (RGKCar_C2_ControllerControllerBase car in Shown<RGKCar_C2_ControllerControllerBase>())
-			Console.WriteLine($"car: at {Format(car.transform.position)} heading {car.transform.eulerAngles.y:0}, {car.GetComponent<RacingGameKit.RGKCar.RGKCar_Engine>().SpeedAsKM:0.0} km/h, gear {car.GetComponent<RacingGameKit.RGKCar.RGKCar_Engine>().CurrentGear}"
-				+ (car.isBrakeLightsOn ? ", brake lights" : "") + (car.GetComponent<RacingGameKit.RGKCar.RGKCar_Engine>().CurrentGear <= 0 ? ", reverse lights" : ""));
+		{
+			RGKCar_Engine engine = car.GetComponent<RGKCar_Engine>();
+			Console.WriteLine($"car: at {Format(car.transform.position)} heading {car.transform.eulerAngles.y:0}, {engine.SpeedAsKM:0.0} km/h, gear {engine.CurrentGear}"
+				+ (car.isBrakeLightsOn ? ", brake lights" : "") + (engine.CurrentGear <= 0 ? ", reverse lights" : ""));
+		}
 		foreach (Race_Camera camera in Object.FindObjectsOfType<Race_Camera>())
 			Console.WriteLine($"camera: at {Format(camera.transform.position)}, " + (camera.enabled && camera.target != null ? "following the car" : "free")
 				+ $", height {camera.GameCameraSettings.Height:0.0}" + (Graphics.lastMaterial != null ? ", effect " + Graphics.lastMaterial.name : ""));
