@@ -81,7 +81,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "carparking");
+		static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "carparking");
 
 		/// <summary>Where PlayerPrefs and caches live; the host may point it elsewhere.</summary>
 		public static string persistentDataPath
