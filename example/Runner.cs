@@ -17,7 +17,7 @@ public static class Runner
 	{
 		if (args.Length == 0 || !Build(args[0]))
 		{
-			Console.WriteLine("usage: dotnet run --project example -- game|touchdrive|ads [COMMANDS-FILE]");
+			Console.WriteLine("usage: dotnet run --project example -- game|wheel|touchdrive|ads [COMMANDS-FILE]");
 			return 1;
 		}
 		using TextReader input = args.Length > 1 ? new StreamReader(args[1]) : Console.In;
@@ -32,6 +32,7 @@ public static class Runner
 		switch (scene)
 		{
 			case "game": Scenes.Game(); break;
+			case "wheel": Scenes.Game(wheel: true); break;
 			case "touchdrive": Scenes.TouchDrive(); break;
 			case "ads": Scenes.Ads(); break;
 			default: return false;

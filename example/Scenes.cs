@@ -138,7 +138,7 @@ public static class Scenes
 		vehicle.tag = "Obstacle";
 		Box(vehicle, 1.8f, 1.4f, 4);
 		traffic.vehicle = vehicle.AddComponent<AnimatedVehicle>();
-		traffic.vehicle.paths = new[] { Make("waypoint1", level, 20, 0, 30), Make("waypoint2", level, 30, 0, 30) };
+		traffic.vehicle.paths = new[] { Make("waypoint1", level, 20, CarHeight, 30), Make("waypoint2", level, 30, CarHeight, 30) };
 		traffic.vehicle.isLoop = true;
 		traffic.vehicle.respawnAtEnd = true;
 		rainHandler rain = Make("rain", level).AddComponent<rainHandler>();
@@ -151,7 +151,7 @@ public static class Scenes
 		siren.AddComponent<Light>();
 		siren.AddComponent<emergencyLight>();
 		GameObject tunnel = Make("tunnel", level, 0, 1, 5);
-		Box(tunnel, 4, 4, 2, true);
+		Box(tunnel, 4, 4, 5, true); // longer than the car, so close view holds all through
 		tunnel.AddComponent<visibleDetector>();
 		Make("sign", level, 4, 2, 8).AddComponent<facingCamera>();
 		Text("hint", level, "Mind the traffic in the rain").gameObject.AddComponent<textFader>();
@@ -250,21 +250,26 @@ public static class Scenes
 		return menu;
 	}
 
-	static gameInterfaces GamePad(Transform gameScreen)
+	/// <summary>The pad; under steerButtons either the two steer buttons or the steering wheel, as a scene holds one.</summary>
+	static gameInterfaces GamePad(Transform gameScreen, bool wheel)
 	{
 		gameInterfaces pad = Make("gamePad", gameScreen, active: false).AddComponent<gameInterfaces>();
 		pad.timeText = Text("time", pad.transform);
 		foreach (string id in new[] { "accel", "brake", "switchCam", "screenshot", "restart", "level select" })
 			Button(id, pad.transform);
 		pad.steerButtons = Make("steerButtons", pad.transform);
-		Button("steer_left", pad.steerButtons.transform, -5, -2);
-		Button("steer_right", pad.steerButtons.transform, -3, -2);
-		Make("steeringWheel", pad.steerButtons.transform, -4, -2).AddComponent<SteerTouch>();
+		if (wheel)
+			Make("steeringWheel", pad.steerButtons.transform, -4, -2).AddComponent<SteerTouch>();
+		else
+		{
+			Button("steer_left", pad.steerButtons.transform, -5, -2);
+			Button("steer_right", pad.steerButtons.transform, -3, -2);
+		}
 		return pad;
 	}
 
-	/// <summary>The game: menus, level select, game pad, cameras, music, adverts and three levels.</summary>
-	public static void Game()
+	/// <summary>The game: menus, level select, game pad, cameras, music, adverts and three levels; steered by the wheel when asked.</summary>
+	public static void Game(bool wheel = false)
 	{
 		Main.inGame = false;
 		Transform prefabs = Make("Prefabs", active: false).transform;
@@ -278,7 +283,7 @@ public static class Scenes
 		gameCam.cam.enabled = false;
 		camera.AddComponent<BloomShader>().bloomMaterial = new Material { name = "Bloom" };
 		GameObject gameScreen = Make("gameScreen", active: false);
-		gameInterfaces pad = GamePad(gameScreen.transform);
+		gameInterfaces pad = GamePad(gameScreen.transform, wheel);
 		ScreenShooter shooter = Make("ScreenShooter").AddComponent<ScreenShooter>();
 		shooter.notIncluded = new[] { pad.gameObject };
 		shooter.forceIncluded = new GameObject[0];

@@ -119,8 +119,9 @@ public class GameCam : MonoBehaviour {
 			  updateCam();
 		  }
 		  if (Main.inGame){
-			// Two fingers dragging together pan by their mean movement.
-			if (Input.touchCount==2){
+			// Two fingers dragging together pan by their mean movement; a resting finger (a held
+			// pedal) beside a moving one doesn't pan.
+			if (Input.touchCount==2 && Input.touches[0].phase==TouchPhase.Moved && Input.touches[1].phase==TouchPhase.Moved){
 				Vector2 delta=(Input.touches[0].deltaPosition+Input.touches[1].deltaPosition)/2;
 				if (delta!=Vector2.zero){
 					shiftCam(delta);

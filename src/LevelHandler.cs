@@ -70,6 +70,7 @@ public class LevelHandler : MonoBehaviour
 			haveTimer = true;
 		}
 		Main.instance.raceCam.target = carControl.cameraAnchor;
+		Main.instance.raceCam.enabled = true;
 		if(blockDropper != null)
 		{
 			blockDropper.init();
@@ -94,7 +95,6 @@ public class LevelHandler : MonoBehaviour
 		carControl.enabled = true;
 		Main.instance.menuInterface.gameObject.SetActive(false);
 		Main.instance.gamePad.gameObject.SetActive(true);
-		Main.instance.raceCam.enabled = true;
 		Main.instance.gameCam.enabled = true;
 	}
 	

@@ -232,9 +232,10 @@ public class Main : MonoBehaviour {
 		// Progress is saved on every clear, including restarts.
 		saveData();
 	}
-	// total time has run out
+	// the car has crashed; the level's countdown stops with it
 	public void initFailed()
 	{
+		currentLevel.enabled=false;
 		menuInterface.setupMenu(1);
 		gamePad.gameObject.SetActive(false);
 		currentLevel.carControl.stopCar();

@@ -33,6 +33,7 @@ public class TrafficHandler : MonoBehaviour
 			if(timer<=0)
 			{
 				AnimatedVehicle car = (AnimatedVehicle)GameObject.Instantiate(vehicle,originPos,originRot);
+				car.transform.parent = this.transform;
 				
 				// Clones are activated explicitly, so the template may be left inactive in the
 				// scene.

@@ -21,24 +21,31 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void SteeringWheelTurnsTheCar()
+	public void SteeringWheelTurnedAQuarterSteersAFifthEachWay()
 	{
-		Play.Run("game", Play.ToLevel1 + "\nfinger 1 240 300\ndown accel\nfinger 1 340 160\nwait 1");
-		Assert.InRange(Heading(), 1, 90);
+		string output = Play.Run("wheel", Play.ToLevel1 + "\nlook\ndown accel\nwait 0.5\nfinger 1 340 160\nwait 0.1\nfinger 1 240 260\nwait 0.2");
+		Assert.DoesNotContain("steer_left", Play.Screens(output)[0]);
+		Assert.Equal(-6, Play.Find<RGKCar_Wheel>().steering, 1);
+		Play.More("wait 0.8");
+		Assert.InRange(Heading(), 338, 346);
+		Play.More("finger 1 340 160\nwait 0.1\nfinger 1 240 60\nwait 0.2");
+		Assert.Equal(6, Play.Find<RGKCar_Wheel>().steering, 1);
+		Play.More("wait 1");
+		Assert.InRange(Heading(), 15, 35);
 	}
 
 	[Fact]
 	public void TiltSteersWhenChosen()
 	{
 		Play.Run("game", "tap control\ntap tilt\ntap level\ntilt -0.5\ndown accel\nwait 1");
-		Assert.InRange(Heading(), 270, 350);
+		Assert.InRange(Heading(), 335, 343);
 	}
 
 	[Fact]
 	public void SteerButtonsTurnTheCarWhileHeld()
 	{
 		Play.Run("game", Play.ToLevel1 + "\ndown steer_right\ndown accel\nwait 1");
-		Assert.InRange(Heading(), 1, 90);
+		Assert.InRange(Heading(), 36, 44);
 		Play.More("up steer_right\nwait 0.5");
 		float turned = Heading();
 		Play.More("wait 1");
@@ -49,14 +56,15 @@ public class DrivingTests
 	public void CameraPresetsSwapPanWithTwoFingersAndCloseInInsideTheTunnel()
 	{
 		string output = Play.Run("game", Play.ToLevel1 + "\ntap restart\ntap switchCam\nlook\nkey Space\nlook\nfinger 1 600 300\nfinger 2 800 300\nwait 0.1\n"
-			+ "finger 1 700 400\nfinger 2 900 400\nwait 0.1\nlook\nlift 1\nlift 2\nwait 5.1\nlook");
+			+ "finger 1 700 400\nfinger 2 900 400\nwait 0.1\nlook\nlift 1\nlift 2\nwait 5.1\nlook\nfinger 2 1100 200\nfinger 1 600 300\nwait 0.1\nfinger 1 700 400\nwait 0.1\nlook");
 		string[] screens = Play.Screens(output);
 		Assert.Contains("following the car, height 25.0", screens[0]);
 		Assert.Contains("following the car, height 1.2", screens[1]);
 		Assert.Contains("camera: at (1.7, 5.5, -3.6), free", screens[2]);
 		Assert.Contains("camera: at (0.0, 3.9, -4.0), following the car", screens[3]);
+		Assert.Contains("following the car", screens[4]);
 
-		output = Play.Run("game", "tap control\ntap touch\ntap level 2\ndown accel\nwait 1\nlook\nwait 1.5\nlook", Play.SaveWith("haveSave=1 lvl0=1 lvl1=1"));
+		output = Play.Run("game", "tap control\ntap touch\ntap level 2\ndown accel\nwait 1.3\nlook\nwait 1.5\nlook", Play.SaveWith("haveSave=1 lvl0=1 lvl1=1"));
 		Assert.Contains("height 0.5", Play.Screens(output)[0]);
 		Assert.Contains("height 1.2", Play.Screens(output)[1]);
 	}

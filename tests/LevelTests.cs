@@ -58,10 +58,10 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void CrashingIntoAnObstacleFailsAndEveryThirdFailureAsksForAnAdvert()
+	public void CrashingIntoAnObstacleFailsOnceAndEveryThirdFailureAsksForAnAdvert()
 	{
 		string fail = "down brake\nwait 2.5\nup brake\n";
-		string output = Play.Run("game", Play.ToLevel1 + "\nwait 3\nlook\n" + fail + "look\ntap restart\n" + fail + "tap restart\nwait 3\nlook\n" + fail + "wait 3");
+		string output = Play.Run("game", Play.ToLevel1 + "\nwait 3\nlook\n" + fail + "wait 30\nlook\ntap restart\n" + fail + "tap restart\nwait 3\nlook\n" + fail + "wait 3");
 		string[] parts = output.Split("> look");
 		Assert.Contains("text title: Level failed", Play.Screens(output)[1]);
 		Assert.Single(parts[0].Split('\n'), l => l == "[ads] interstitial shown");
@@ -95,6 +95,7 @@ public class LevelTests
 			Play.SaveWith("haveSave=1 lvl0=1 lvl2=1"));
 		string[] screens = Play.Screens(output);
 		Assert.DoesNotContain("buttons: accel", screens[0]);
+		Assert.Contains("following the car", screens[0]);
 		Assert.DoesNotContain("blocks: ", screens[0]);
 		Assert.Contains("buttons: accel", screens[1]);
 		Assert.Contains("blocks: 6", screens[1]);
@@ -112,6 +113,8 @@ public class LevelTests
 		float before = cars[0].transform.position.z;
 		Runner.Run("wait 1");
 		Assert.True(cars[0].transform.position.z > before + 2);
+		Play.More("tap restart\nwait 1");
+		Assert.Equal(2, Object.FindObjectsOfType<AnimatedVehicle>().Length);
 	}
 
 	[Fact]

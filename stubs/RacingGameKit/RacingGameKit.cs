@@ -105,14 +105,16 @@ namespace RacingGameKit.RGKCar.CarControllers
 
 			// The sideways slide left by turning dies away with the tyres' grip.
 			side *= 0.9f;
-			steer = Mathf.MoveTowards(steer, steerInput, SteerRate * dt);
 			body.velocity = forward * speed + right * side;
+			// The car turns by the steer held now, so a script that writes steer is obeyed as
+			// written; then steer moves toward steerInput.
 			body.angularVelocity = Vector3.up * (steer * speed * TurnPerMetre);
 			foreach (RGKCar_Wheel wheel in wheels)
 			{
 				wheel.steering = steer * MaxWheelAngle;
 				wheel.slipVelo = side;
 			}
+			steer = Mathf.MoveTowards(steer, steerInput, SteerRate * dt);
 		}
 	}
 }
