@@ -104,6 +104,7 @@ public class AdvanceCarController : RacingGameKit.RGKCar.CarControllers.RGKCar_C
 					}
 					break;
 				case TouchPhase.Ended:
+				case TouchPhase.Canceled:
 					if(val.fingerId == steerTouchID)
 					{
 						steerGUI.gameObject.SetActive(false);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class AdvertData : MonoBehaviour{
 
@@ -19,7 +20,7 @@ public class AdvertData : MonoBehaviour{
 
 	/// <summary>
 	/// Every numeric attribute must be present and valid, or Parse throws. hd is true only for the
-	/// exact string "true".
+	/// exact string "true". The coordinates are dotted decimals, whatever the device's locale.
 	/// </summary>
 	public void parse(XmlReader data){
 		updateTime=int.Parse(data.GetAttribute("updatetime"));
@@ -27,8 +28,8 @@ public class AdvertData : MonoBehaviour{
 		adURL=data.GetAttribute("adurl");
 		imgURL=data.GetAttribute("imgurl");
 		hd=(data.GetAttribute("hd")=="true");
-		x=float.Parse(data.GetAttribute("x"));
-		y=float.Parse(data.GetAttribute("y"));
+		x=float.Parse(data.GetAttribute("x"),CultureInfo.InvariantCulture);
+		y=float.Parse(data.GetAttribute("y"),CultureInfo.InvariantCulture);
 		active=int.Parse(data.GetAttribute("active"));
 
 		slot=slotid;

@@ -95,8 +95,6 @@ public class AVHouseAd
 // The bridge to the android java library
 /// ////////////////
 
-#if UNITY_EDITOR
-	
 // Android AVInApp Jar Interface, sending link to inapp
 class AVHouseAdInterface
 {
@@ -113,4 +111,3 @@ class AVHouseAdInterface
 		AVAndroidInterface.HouseAds.ShowMoreGamesInMarketPlace();
 	}
 }
-#endif

@@ -19,17 +19,17 @@ public class SteerTouch : MonoBehaviour
 	private float prevZ;
 	
 	/// <summary>
-	/// Screen.width is read when the field is initialised, and Start halves it to set the grab
-	/// radius.
+	/// The grab radius, half the screen width; Start sets it, as the screen can't be read while
+	/// the script is constructed.
 	/// </summary>
-	private float distance = Screen.width;
+	private float distance;
 	
 	private int fingerID = -1;
 	
 	// Use this for initialization
 	void Start ()
 	{
-		distance = distance*0.5f;
+		distance = Screen.width*0.5f;
 		Vector3 _pos = Main.instance.UICam.ScreenCamera.WorldToScreenPoint(this.transform.position);
 		pos = new Vector2(_pos.x,_pos.y);
 	}
@@ -66,6 +66,7 @@ public class SteerTouch : MonoBehaviour
 					}
 					break;
 				case TouchPhase.Ended:
+				case TouchPhase.Canceled:
 					if(fingerID == val.fingerId)
 					{
 						fingerID =-1;
@@ -84,7 +85,8 @@ public class SteerTouch : MonoBehaviour
 		
 		if(fingerID ==-1)
 		{
-			prevZ = this.transform.rotation.eulerAngles.z;
+			// A new grab measures the finger from where it lands, so its first step is from 0.
+			prevZ = 0;
 			// Once released, the wheel turns back toward centre by 15 degrees per frame.
 			totalRotation = Mathf.MoveTowards(totalRotation,0,15);
 		}

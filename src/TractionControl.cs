@@ -79,10 +79,10 @@ public class tractionControl : MonoBehaviour
 										Wheel2.sideGrip = oldSideGrip2;
 								}
 						} else {
-								// Side grip is not restored here, so a raised value stays until
-								// the wheel is compensated again.
 								Wheel.wheelGrip = oldGrip; 
 								Wheel2.wheelGrip = oldGrip2;
+								Wheel.sideGrip = oldSideGrip;
+								Wheel2.sideGrip = oldSideGrip2;
 						}
 				}
 		}

@@ -109,6 +109,8 @@ public class carParkDetector : MonoBehaviour{
 		}
 
 
+		if(Main.instance.currentLevel==null)
+			return;
 		var leftTime = Main.instance.currentLevel.getTimeLeft();	
 		// The timer text is switched on once, at 10 or less left; its text is updated from the
 		// next frame.

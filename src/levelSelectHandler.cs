@@ -59,7 +59,7 @@ public class levelSelectHandler : MonoBehaviour {
 		moreGames.transform.localPosition = new Vector3(page*screenWidth,-1.3f,0);
 		// Drops the page count when the last page holds no buttons, so paging does not land on an
 		// empty page.
-		if (buttonCount%15==0) {
+		if (buttonCount==0) {
 			page--;
 		}
 	}

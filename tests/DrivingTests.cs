@@ -32,6 +32,9 @@ public class DrivingTests
 		Assert.Equal(6, Play.Find<RGKCar_Wheel>().steering, 1);
 		Play.More("wait 1");
 		Assert.InRange(Heading(), 15, 35);
+		// Grabbed again while it turns back, the wheel is held where the finger finds it.
+		Play.More("lift 1\nwait 0.05\nfinger 1 240 60\nwait 0.3");
+		Assert.Equal(3, Play.Find<RGKCar_Wheel>().steering, 1);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -46,6 +47,17 @@ public class MenuTests
 		Assert.DoesNotContain("car:", screens[1]);
 		Assert.Contains("car: at (0.0, 1.7, 0.0)", screens[2]);
 		Assert.Contains("text hint: Mind the traffic in the rain", screens[2]);
+
+		// Fifteen levels fill one page with 30 buttons exactly; paging back stays on it.
+		Application.persistentDataPath = Play.NewSave();
+		PlayLoop.Clear();
+		Scenes.Game();
+		Main main = Play.Find<Main>();
+		main.levels = Enumerable.Repeat(main.levels, 5).SelectMany(l => l).ToArray();
+		main.levelStates = Enumerable.Repeat(1, 30).ToList();
+		PlayLoop.Begin();
+		Play.More("tap control\ntap touch\ntap prev_page\nwait 1");
+		Assert.Equal(0, main.menuInterface.levelSelect.levelButtonHolder.position.x);
 	}
 
 	[Fact]
@@ -70,6 +82,15 @@ public class MenuTests
 		Assert.Contains("advert Sprite: com.example.two", Play.Screens(second)[0]);
 		Assert.Contains("advert Sprite: com.example.one", Play.Screens(second)[1]);
 		Assert.Contains("[log] load local", second);
+
+		// A list with dotted coordinates reads the same where the device's locale uses commas.
+		string list = Path.Combine(Play.NewSave(), "list.xml");
+		File.WriteAllText(list, "<adverts><advert updatetime=\"1\" slotid=\"IconAdvert1\" adurl=\"a\" imgurl=\"stubs/ads/icon1.png\" hd=\"false\" x=\"0.5\" y=\"1.25\" active=\"1\"/></adverts>");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { WithAdverts(list, () => Play.Run("game", "wait 0.5")); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal((0.5f, 1.25f), (InHouseAds.instance.adverts[0].x, InHouseAds.instance.adverts[0].y));
 	}
 
 	[Fact]
