@@ -121,7 +121,7 @@ public class LevelHandler : MonoBehaviour
 			{
 				timer = 0;
 				haveTimer = false;
-				Main.instance.clearLevel(false, 1);
+				Main.instance.clearLevel(false, menuInterfaces.LEVEL_FAILED);
 			}
 			else
 			{

@@ -117,10 +117,10 @@ public class Main : MonoBehaviour {
 	{
 		switch (buttonID){
 		case "main menu":
-			menuInterface.setupMenu(3);
+			menuInterface.setupMenu(menuInterfaces.MAIN_MENU);
 			break;
 		case "control":
-			menuInterface.setupMenu(4);
+			menuInterface.setupMenu(menuInterfaces.CONTROL);
 			break;
 		case "level select":
 			if (currentLevel!=null){
@@ -130,7 +130,7 @@ public class Main : MonoBehaviour {
 			showAdvertNow=true;
 			gameScreen.SetActive(false);
 			gamePad.gameObject.SetActive(false);
-			menuInterface.setupMenu(2);
+			menuInterface.setupMenu(menuInterfaces.LEVEL_SELECT);
 			break;
 		
 		case "start game":
@@ -175,7 +175,7 @@ public class Main : MonoBehaviour {
 			break;
 		case "exit game":
 			showAdvertNow=true;
-			menuInterface.setupMenu(5);
+			menuInterface.setupMenu(menuInterfaces.EXITGAME);
 			break;
 		case "screenshot":
 			screenShooter.capture();
@@ -236,7 +236,7 @@ public class Main : MonoBehaviour {
 	public void initFailed()
 	{
 		currentLevel.enabled=false;
-		menuInterface.setupMenu(1);
+		menuInterface.setupMenu(menuInterfaces.LEVEL_FAILED);
 		gamePad.gameObject.SetActive(false);
 		currentLevel.carControl.stopCar();
 	}

@@ -72,7 +72,7 @@ public class carParkDetector : MonoBehaviour{
 					Main.instance.levelStates[nextLevel] =1;
 					Main.instance.menuInterface.levelSelect.updateStar(nextLevel);
 				}
-				Main.instance.clearLevel(false, 0);
+				Main.instance.clearLevel(false, menuInterfaces.LEVEL_COMPLETED);
 
 				// Disabling stops Update, so the award runs only once.
 				enabled=false;
