@@ -63,20 +63,20 @@ public class GameCam : MonoBehaviour {
 			currentY+=deltaMove.y;
 			// The step that reaches the limit is dropped whole, not trimmed, so the camera stops
 			// short of the limit.
-			if ((currentX)>=camLimit){
+			if (currentX>=camLimit){
 				deltaMove.x=0;
 				currentX=camLimit;
 			}
-			else if ((currentX)<=-camLimit){
+			else if (currentX<=-camLimit){
 				currentX=-camLimit;
 				deltaMove.x=0;
 			}
 			
-			if ((currentY)>=camLimit){
+			if (currentY>=camLimit){
 				deltaMove.y=0;
 				currentY=camLimit;
 			}
-			else if ((currentY)<=-camLimit){
+			else if (currentY<=-camLimit){
 				currentY=-camLimit;
 				deltaMove.y=0;
 			}

@@ -83,7 +83,7 @@ public class Main : MonoBehaviour {
 	{
 		// The int overload excludes the upper bound, so i stays inside models.
 		int i=Random.Range(0,models.Length);
-		GameObject temp=(GameObject)GameObject.Instantiate((GameObject)models[i]);
+		GameObject temp=(GameObject)GameObject.Instantiate(models[i]);
 		temp.transform.parent=carParent;
 		temp.transform.localPosition=Vector3.zero;
 		temp.transform.localRotation=Quaternion.Euler(new Vector3(270.0f,180.0f,0.0f));
@@ -209,7 +209,7 @@ public class Main : MonoBehaviour {
 		if (currentLevel!=null){
 			currentLevel.exitGame();
 		}
-		LevelHandler temp=(LevelHandler)GameObject.Instantiate((LevelHandler)levels[levelActive]);
+		LevelHandler temp=(LevelHandler)GameObject.Instantiate(levels[levelActive]);
 		currentLevel=temp;
 	}
 	

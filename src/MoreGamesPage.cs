@@ -40,11 +40,11 @@ public class MoreGamesPage : MonoBehaviour {
 				bottom=holder.transform.position.y;
 				// Three units per row plus one, less twice the start y, never negative. For
 				// example, 5 adverts with bottom -1 give 10+2=12.
-				float height=Mathf.Max(0, (Mathf.CeilToInt(((float)ads.Count)/2f)*3+1)-bottom*2);
+				float height=Mathf.Max(0, (Mathf.CeilToInt(ads.Count/2f)*3+1)-bottom*2);
 				top=bottom+height;
 				shouldInit=false;
 				// Disabled so it does not override the scroll position set in Update.
-				holder.gameObject.GetComponent<tk2dCameraAnchor>().enabled=false;
+				holder.GetComponent<tk2dCameraAnchor>().enabled=false;
 			}
 			if(ready){
 				gameObject.SetActive(true);

@@ -36,7 +36,7 @@ public class levelSelectHandler : MonoBehaviour {
 		// Up to 10 buttons per row, fewer when there are fewer levels.
 		rowMax = Mathf.Min(10,Main.instance.levels.Length);
 		// Centres the row: with 4 per row initPos is -1.5, so buttons sit at -1.5, -0.5, 0.5, 1.5.
-		initPos = ((float)(rowMax/2)) * -distanceX;
+		initPos = (rowMax/2) * -distanceX;
 
 		if (rowMax%2==0) {
 			initPos+=distanceX/2f;
