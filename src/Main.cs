@@ -209,8 +209,7 @@ public class Main : MonoBehaviour {
 		if (currentLevel!=null){
 			currentLevel.exitGame();
 		}
-		LevelHandler temp=(LevelHandler)GameObject.Instantiate(levels[levelActive]);
-		currentLevel=temp;
+		currentLevel=(LevelHandler)GameObject.Instantiate(levels[levelActive]);
 	}
 	
 	public void clearLevel(bool isRestart,int screenID)

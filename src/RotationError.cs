@@ -20,7 +20,7 @@ public class RotationError : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		float gMapRotateZ=0;;
+		float gMapRotateZ=0;
 		Vector3 _gMapRotateRotationAxis = Vector3.left;
 		// ToAngleAxis gives degrees, which Rotate expects.
 		checker.rotation.ToAngleAxis(out gMapRotateZ,out _gMapRotateRotationAxis);

@@ -110,9 +110,7 @@ public class SteerTouch : MonoBehaviour
 
 		// Smooths the displayed angle, covering 54% of the remaining gap each frame.
 		targetRotation = Mathf.Lerp(targetRotation,totalRotation,0.54f);
-		Quaternion steerLoc = Quaternion.Euler(Vector3.forward * targetRotation);
-		
-		this.transform.rotation = steerLoc;
+		this.transform.rotation = Quaternion.Euler(Vector3.forward * targetRotation);
 		
 		// Maps the wheel angle to a steer value from -1 to 1; for example, 225 degrees gives -0.5.
 		if(Main.instance.currentLevel != null && Main.instance.currentLevel.carControl != null)

@@ -90,11 +90,9 @@ public class carController : RGKCar_C2_ControllerControllerBase
 				// Once health reaches zero further hits are ignored, so initFailed runs only once.
 				if (health > 0) {
 						if (col.gameObject.tag == "Obstacle") {
-								float speed = rigidbody.velocity.magnitude;
-					
 								health--;
 					
-								prevSpeed = speed;
+								prevSpeed = rigidbody.velocity.magnitude;
 								isCollision = true;
 					
 								Main.instance.gamePad.setHealthBar (health / maxHealth);
@@ -129,7 +127,6 @@ public class carController : RGKCar_C2_ControllerControllerBase
 				// clears them next frame.
 				BrakePressed = false;
 				ThrottlePressed = false;
-				float handbrakeValue = 0;
 				handbrake = 0;
 					
 				if (enableInput) {
@@ -160,10 +157,6 @@ public class carController : RGKCar_C2_ControllerControllerBase
 								}
 						}
 				}
-
-				brake = brake;
-				handbrake = handbrake;
-
 
 				//restore previous speed if value has been nulled because collision
 				if (isCollision) {

@@ -29,8 +29,6 @@ public class levelSelectObject : MonoBehaviour {
 		
 		// levelNum indexes levelStates, so levelStates needs an entry for both the normal and the
 		// reversed copy of each level.
-		int state = Main.instance.levelStates[levelNum];
-		
 		updateStar();
 	}
 

@@ -32,7 +32,7 @@ public class rainHandler : MonoBehaviour {
 
 		if (dropDelay <=0) {
 				// Drops come every 8 to 13 seconds after a first delay of 4 to 19.
-				GameObject go = (GameObject) Instantiate(rainDrop);
+				Instantiate(rainDrop);
 				dropDelay = 8f+Random.value*5f;
 		} else {
 			dropDelay -= Time.deltaTime;
