@@ -76,12 +76,12 @@ public class AnimatedVehicle : MonoBehaviour
 		// The height is kept fixed, so movement stays horizontal.
 		destination.y = origin.y;
 		
-		Vector3 ty = origin - destination;
-		targetDistance = ty.magnitude;
+		Vector3 fromDestination = origin - destination;
+		targetDistance = fromDestination.magnitude;
 		
-		// ty points from the destination back to the origin, so forward faces away from the target
-		// and movement subtracts forward.
-		destinationAngle = Quaternion.LookRotation(ty);
+		// fromDestination points from the destination back to the origin, so forward faces away from
+		// the target and movement subtracts forward.
+		destinationAngle = Quaternion.LookRotation(fromDestination);
 		
 		currentDistance = 0;
 		currentPathID ++;
@@ -112,9 +112,9 @@ public class AnimatedVehicle : MonoBehaviour
 				}
 				else
 				{
-					Vector3 ty = this.transform.position - destination;
-					ty.y = 0;
-					destinationAngle = Quaternion.LookRotation(ty);
+					Vector3 fromDestination = this.transform.position - destination;
+					fromDestination.y = 0;
+					destinationAngle = Quaternion.LookRotation(fromDestination);
 					
 					this.transform.rotation = Quaternion.Lerp(this.transform.rotation,destinationAngle,0.03f);
 					this.transform.position -= this.transform.forward*amount;

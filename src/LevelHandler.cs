@@ -32,22 +32,22 @@ public class LevelHandler : MonoBehaviour
 			}
 			else
 			{
-				Vector3 pos1 = parkSpot.transform.position;
-				Quaternion rot1 = parkSpot.transform.rotation;
+				Vector3 spotPos = parkSpot.transform.position;
+				Quaternion spotRot = parkSpot.transform.rotation;
 				
-				Vector3 pos21 = carSpawn.transform.position;
-				Quaternion rot21 = carSpawn.transform.rotation;
+				Vector3 spawnPos = carSpawn.transform.position;
+				Quaternion spawnRot = carSpawn.transform.rotation;
 				
-				pos1.y = 1.73f;
+				spotPos.y = 1.73f;
 				// The swapped spot is put on the ground at y 0 and the spawn point at a car height
 				// of 1.73.
-				pos21.y = 0;
+				spawnPos.y = 0;
 				
-				parkSpot.transform.position = pos21;
-				parkSpot.transform.rotation = rot21;
+				parkSpot.transform.position = spawnPos;
+				parkSpot.transform.rotation = spawnRot;
 				
-				carSpawn.transform.position = pos1;
-				carSpawn.transform.rotation = rot1;
+				carSpawn.transform.position = spotPos;
+				carSpawn.transform.rotation = spotRot;
 			}
 		}
 		

@@ -20,12 +20,12 @@ public class RotationError : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		float gMapRotateZ=0;
-		Vector3 _gMapRotateRotationAxis = Vector3.left;
+		float angle;
+		Vector3 axis;
 		// ToAngleAxis gives degrees, which Rotate expects.
-		checker.rotation.ToAngleAxis(out gMapRotateZ,out _gMapRotateRotationAxis);
+		checker.rotation.ToAngleAxis(out angle,out axis);
 		
 		this.transform.rotation = checker.rotation;
-		this.transform.Rotate(Vector3.up*gMapRotateZ);
+		this.transform.Rotate(Vector3.up*angle);
 	}
 }

@@ -30,8 +30,8 @@ public class SteerTouch : MonoBehaviour
 	void Start ()
 	{
 		distance = Screen.width*0.5f;
-		Vector3 _pos = Main.instance.UICam.ScreenCamera.WorldToScreenPoint(this.transform.position);
-		pos = new Vector2(_pos.x,_pos.y);
+		Vector3 screenPos = Main.instance.UICam.ScreenCamera.WorldToScreenPoint(this.transform.position);
+		pos = new Vector2(screenPos.x,screenPos.y);
 	}
 	
 	// Update is called once per frame

@@ -42,16 +42,16 @@ public class tractionControl : MonoBehaviour
 				float slipRatio = 0.0f;
 
 				for (int i=0; i<wheels.Length; ++i) {
-						RGKCar_Wheel Wheel = wheels [i];
-						RGKCar_Wheel Wheel2 = wheelsPair [i];
+						RGKCar_Wheel wheel = wheels [i];
+						RGKCar_Wheel wheel2 = wheelsPair [i];
 						// Compensates only wheels steered against the slide, that is when steer
 						// and slip angle have opposite signs.
-						if (angle*Wheel.steering<0) {
-								float slipRatio1 = Mathf.Abs (Wheel.slipRatio);
+						if (angle*wheel.steering<0) {
+								float slipRatio1 = Mathf.Abs (wheel.slipRatio);
 
 								// The paired wheel uses slipVelo where the main wheel uses
 								// slipRatio.
-								float slipRatio2 = Mathf.Abs (Wheel2.slipVelo);
+								float slipRatio2 = Mathf.Abs (wheel2.slipVelo);
 
 								slipRatio += (slipRatio1 + slipRatio2);
 
@@ -59,30 +59,30 @@ public class tractionControl : MonoBehaviour
 								// grip halves, and at 10 it reaches zero.
 								float wheelCompensation = 1 - Mathf.Clamp01 (compensationFactor * angularVelo);
 
-								Wheel.wheelGrip = oldGrip * wheelCompensation;
-								Wheel2.wheelGrip = oldGrip2 * wheelCompensation;
+								wheel.wheelGrip = oldGrip * wheelCompensation;
+								wheel2.wheelGrip = oldGrip2 * wheelCompensation;
 
 								// Large slip overrides the yaw reduction and raises grip to 3x and
 								// 2x of the starting grip.
 								if (slipRatio1>0.13f) {
-										Wheel.sideGrip = (oldSideGrip + (slipRatio1 * oldSideGrip * 3f));
-										Wheel.wheelGrip = oldGrip * 3;
-										Wheel2.wheelGrip = oldGrip2 * 2f; 
+										wheel.sideGrip = (oldSideGrip + (slipRatio1 * oldSideGrip * 3f));
+										wheel.wheelGrip = oldGrip * 3;
+										wheel2.wheelGrip = oldGrip2 * 2f; 
 								} else {
-										Wheel.sideGrip = oldSideGrip;	
+										wheel.sideGrip = oldSideGrip;	
 								}
 								if (slipRatio2>0.06f) {
-										Wheel2.sideGrip = (oldSideGrip2 + (slipRatio2 * oldSideGrip2 * 3f)); 
-										Wheel.wheelGrip = oldGrip * 3f; 
-										Wheel2.wheelGrip = oldGrip2 * 2f;
+										wheel2.sideGrip = (oldSideGrip2 + (slipRatio2 * oldSideGrip2 * 3f)); 
+										wheel.wheelGrip = oldGrip * 3f; 
+										wheel2.wheelGrip = oldGrip2 * 2f;
 								} else {
-										Wheel2.sideGrip = oldSideGrip2;
+										wheel2.sideGrip = oldSideGrip2;
 								}
 						} else {
-								Wheel.wheelGrip = oldGrip; 
-								Wheel2.wheelGrip = oldGrip2;
-								Wheel.sideGrip = oldSideGrip;
-								Wheel2.sideGrip = oldSideGrip2;
+								wheel.wheelGrip = oldGrip; 
+								wheel2.wheelGrip = oldGrip2;
+								wheel.sideGrip = oldSideGrip;
+								wheel2.sideGrip = oldSideGrip2;
 						}
 				}
 		}
